@@ -281,6 +281,8 @@ public class mainItaly : MonoBehaviour
         }
         if (screenRecording && Time.frameCount % 4 == 0)
         {
+            Application.CaptureScreenshot("screenshot" + screenShotNum + ".png");
+            screenShotNum++;
         }
     }
 

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 
-public class SeaCreatureNew : MonoBehaviour
+public class SeaCreature : MonoBehaviour
 {
 
     public Rigidbody rb;
@@ -13,6 +13,8 @@ public class SeaCreatureNew : MonoBehaviour
     private float timeCounter;
     private Material skin;
     public System.Collections.ArrayList slugs;
+    public bool eaten;
+    private float fadeOutLevel;
 
     public float squiggle = 20;
     public float twist = 2;
@@ -63,7 +65,10 @@ public class SeaCreatureNew : MonoBehaviour
         {
             float fadeInLevel = map(cycles, 0, fadeIn, 0, 1);
         }
-        float fadeOutLevel = 0;
+        if (eaten)
+        {
+            fadeOutLevel++;
+        }
         float oscillator = 0;
         if (fadeOutLevel > 10)
         {
