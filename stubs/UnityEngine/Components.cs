@@ -200,13 +200,9 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public float speed = 1, normalizedTime;
+        public float speed = 1;
         public string state;
-        public void Play(string stateName, int layer, float normalizedTime)
-        {
-            state = stateName;
-            this.normalizedTime = normalizedTime;
-        }
+        public void Play(string stateName, int layer, float normalizedTime) => state = stateName;
     }
 
     /// <summary>Emits one particle a frame while emission is on, up to 1000.</summary>

@@ -96,10 +96,12 @@ namespace UnityEngine
         static MonoBehaviour[] Running() =>
             objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToArray();
 
-        internal static GameObject Instantiate(GameObject original)
+        internal static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
             GameObject copy = Copy(original, null);
             copy.name = original.name + "(Clone)";
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
             AwakeTree(copy);
             return copy;
         }

@@ -22,14 +22,13 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
-        public static T Instantiate<T>(T original) where T : Object => (T)(Object)Engine.Instantiate((GameObject)(Object)original);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject copy = Engine.Instantiate((GameObject)(Object)original);
-            copy.transform.position = position;
-            copy.transform.rotation = rotation;
-            return (T)(Object)copy;
+            Transform t = ((GameObject)(Object)original).transform;
+            return Instantiate(original, t.position, t.rotation);
         }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
+            (T)(Object)Engine.Instantiate((GameObject)(Object)original, position, rotation);
         public static void Destroy(Object o) => Engine.destroyQueue.Add(o);
         public static void DestroyImmediate(Object o) => Engine.DestroyNow(o);
     }
