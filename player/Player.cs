@@ -86,7 +86,7 @@ public static class Player
     {
         foreach (GameObject o in Named(name))
         {
-            Engine.output("inspect " + name + " at " + o.transform.position);
+            Engine.output("inspect " + name + " at " + o.transform.position + " turned " + o.transform.eulerAngles);
             foreach (Component c in o.GetComponents<Component>().Skip(1))
                 output.WriteLine("  " + c.GetType().Name + ": " + string.Join(", ",
                     c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Select(f => f.Name + "=" + Show(f.GetValue(c)))));
@@ -113,6 +113,7 @@ public static class Player
             foreach (Component c in o.GetComponents<Component>().Where(c => c.GetType().Name == p[0]))
             {
                 FieldInfo f = c.GetType().GetField(p[1]);
+                if (f == null) { Engine.output("no field " + member); continue; }
                 f.SetValue(c, f.FieldType == typeof(string[]) ? value.Split(',') : Convert.ChangeType(value, f.FieldType));
             }
     }

@@ -5,6 +5,7 @@ public static partial class Scenes
     static void AdLand()
     {
         mainAdLand main = MainScript<mainAdLand>("adLand");
+        main.wearSoundEffect = new AudioClip { name = "wear", length = 1 };
         GameObject busPath = Obj("busPath");
         for (int i = 1; i <= 5; i++) Obj("pt0" + i, busPath, 0, 0, 10 * i - 10);
         GameObject bus = Obj("bus");

@@ -5,7 +5,9 @@ public static partial class Scenes
 {
     static void Island()
     {
-        MainScript<mainIsland>("island");
+        mainIsland main = MainScript<mainIsland>("island");
+        main.startArmColor = new Color(0.9f, 0.75f, 0.65f);
+        main.endArmColor = new Color(1, 0.45f, 0.35f);
         GameObject player = Obj("player");
         player.AddComponent<CharacterController>();
         GameObject head = Head(player, 0.5f);

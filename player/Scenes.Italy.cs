@@ -14,7 +14,7 @@ public static partial class Scenes
         Obj("phoneCamera", phone).AddComponent<Camera>();
         foreach (string sound in new[] { "teleportSound", "movementSound", "ambientSound" }) Obj(sound).AddComponent<AudioSource>();
 
-        // A gradient, a coloured and a white landmark, so that each of Landmark's branches runs.
+        // One gradient, two coloured and two white landmarks, so that each of Landmark's branches runs.
         string[] names = { "ferrara", "firenze", "pisa", "roma", "puglia" };
         Color[] colors = { Color.white, new Color(0.8f, 0.4f, 0.2f), Color.white, new Color(0.9f, 0.8f, 0.5f), Color.white };
         for (int i = 0; i < names.Length; i++)

@@ -6,6 +6,12 @@ public static partial class Scenes
     {
         mainOcean main = MainScript<mainOcean>("ocean");
         main.gameObject.AddComponent<AudioSource>();
+        main.colorDeep = new Color(0, 0.05f, 0.2f);
+        main.colorShallow = new Color(0.1f, 0.5f, 0.7f);
+        main.shaftMinColor = new Color(0.2f, 0.3f, 0.4f, 0.2f);
+        main.shaftMaxColor = new Color(0.8f, 0.9f, 1, 0.8f);
+        main.sunFlareMinColor = new Color(0.3f, 0.3f, 0.4f);
+        main.sunFlareMaxColor = new Color(1, 1, 0.9f);
         Obj("world");
         GameObject player = Obj("player");
         Rigidbody body = player.AddComponent<Rigidbody>();

@@ -20,9 +20,10 @@ public class ItalyTests
             Assert.True(taken[i].digitized);
         }
         for (int i = 0; i < 4; i++) Assert.False(taken[i].gameObject.activeSelf);
-        // The gradient landmark dissolves in its shader, the coloured one through alpha.
+        // The gradient and coloured landmarks dissolve in the shader, the white ones through alpha.
         Assert.Equal(1, Model(taken[0]).GetFloat("_dissolve"));
-        Assert.Equal(0, Model(taken[1]).color.a);
+        Assert.Equal(1, Model(taken[1]).GetFloat("_dissolve"));
+        Assert.Equal(0, Model(taken[2]).color.a);
         Play.Do("wait 5");
         Assert.Equal("adLand", Play.Scene);
     }

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's built-in components and assets (UnityEngine.Material, Renderer,
-// Camera, Physics, Rigidbody, audio, Animator, ParticleSystem, Light and the rest): no rendering and
-// no sound; each keeps its state, and the camera, raycasts and rigidbodies do their maths.
+// Camera, Physics, Rigidbody, audio, Animator, ParticleSystem, Light and the rest), UnityEngine.UI's
+// Text and UnityEngine.VR's VRSettings and InputTracking: no rendering and no sound; each keeps its
+// state, and the camera, raycasts and rigidbodies do their maths.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -205,16 +206,17 @@ namespace UnityEngine
         public void Play(string stateName, int layer, float normalizedTime) => state = stateName;
     }
 
-    /// <summary>Emits one particle a frame while emission is on, up to 1000.</summary>
+    /// <summary>Emits one particle a frame while emission is on, up to 1000; `inspect` shows each one's rotation.</summary>
     public class ParticleSystem : Component
     {
         public struct Particle
         {
             public float rotation;
+            public override string ToString() => rotation.ToString("0.###");
         }
 
         public bool enableEmission = true;
-        List<Particle> particles = new List<Particle>();
+        public List<Particle> particles = new List<Particle>();
 
         public int GetParticles(Particle[] buffer)
         {

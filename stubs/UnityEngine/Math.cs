@@ -176,7 +176,7 @@ namespace UnityEngine
         public static float MoveTowardsAngle(float current, float target, float maxDelta)
         {
             float d = DeltaAngle(current, target);
-            if (-maxDelta < d && d < maxDelta) return current + d;
+            if (-maxDelta < d && d < maxDelta) return target;
             return current + Math.Sign(d) * maxDelta;
         }
 
@@ -223,7 +223,7 @@ namespace UnityEngine
         public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
     }
 
-    /// <summary>Seeded the same on every run (Engine.Load of the first scene reseeds it).</summary>
+    /// <summary>Seeded the same on every run (Engine.Reset reseeds it at the start of each run).</summary>
     public static class Random
     {
         internal static System.Random rng = new System.Random(1);

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's object model (UnityEngine.Object, Component, Behaviour, MonoBehaviour,
-// GameObject): objects, components, messages, prefabs, Instantiate and Destroy, as shared/design.md says.
+// GameObject): objects, components, messages, prefabs, Instantiate and Destroy.
 using System;
 using System.Collections.Generic;
 using System.Linq;
