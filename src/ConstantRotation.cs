@@ -14,7 +14,7 @@ public class ConstantRotation : MonoBehaviour{
 	void Start () {
 		// this make sure the axis vector is normalized
 		axis = axis.normalized;
-		initialRotation = transform.rotation; // save initial rotation
+		initialRotation = transform.localRotation; // save initial rotation
 	}
 	
 	// Update is called once per frame
@@ -23,6 +23,6 @@ public class ConstantRotation : MonoBehaviour{
 		angleRot += deltaRotationAngle;
 		if(angleRot >= 360) 
 			angleRot = 0;
-		transform.localRotation = Quaternion.AngleAxis(angleRot, axis);
+		transform.localRotation = initialRotation * Quaternion.AngleAxis(angleRot, axis);
 	}
 }

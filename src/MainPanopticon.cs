@@ -216,13 +216,14 @@ public class MainPanopticon : MonoBehaviour {
 		}
 
 		int specialCell = -1;
-		// This counts down per frame, not per ring. A ring built on a frame with no pick gets no
-		// disobedient cell.
-		if(rowsToDisobedient<=0){
-			rowsToDisobedient = DISOBEDIENCE_CONST+Random.Range(0, DISOBEDIENCE_VARIANT);
-			specialCell = Random.Range(0, sides);
-		}else{
-			rowsToDisobedient--;
+		// This counts down per ring, on the frames that build one below.
+		if(cameraHeight>topCell-CELL_RANGE){
+			if(rowsToDisobedient<=0){
+				rowsToDisobedient = DISOBEDIENCE_CONST+Random.Range(0, DISOBEDIENCE_VARIANT);
+				specialCell = Random.Range(0, sides);
+			}else{
+				rowsToDisobedient--;
+			}
 		}
 		float y = topCell+side;
 		// The tower grows one ring per frame while the camera is within CELL_RANGE of the top.

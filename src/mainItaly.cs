@@ -150,7 +150,7 @@ public class mainItaly : MonoBehaviour
                     // those.
                     if (dist < minPhoneComp && w2d.z > 0 && inRange)
                     {
-                        if (Mathf.Abs(dist - minDistance) < 10f)
+                        if (Mathf.Abs(dist - minPhoneComp) < 10f)
                         {
                             if (cameraDist < minDistance)
                             {
