@@ -85,8 +85,8 @@ public class MainPanopticon : MonoBehaviour {
 		cells = new ArrayList();
 		counter = 0f;
 		// With 20 sides this is 18° per cell. This is integer division, so it is truncated before
-		// the cast.
-		alpha = (float)(360/sides);
+		// it is stored.
+		alpha = 360/sides;
 		float side2 = side/2.0f;
 		// The inradius of a regular polygon with edge length side: 0.6 / tan(9°) ≈ 3.79.
 		radius = side2/ Mathf.Tan(alpha/2*Mathf.Deg2Rad);
@@ -137,7 +137,7 @@ public class MainPanopticon : MonoBehaviour {
 	}
 
 	GameObject createCell(Vector3 pos, Quaternion rot, bool disob){
-		GameObject newCell = (GameObject)Instantiate(roomPrefab, pos, rot);
+		GameObject newCell = Instantiate(roomPrefab, pos, rot);
 	
 			// Each instance reuses roomBaked's lightmap by copying the index and scale-offset from
 			// the child with the same name. Every name in baked must exist in both objects.

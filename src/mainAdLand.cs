@@ -57,7 +57,7 @@ public class mainAdLand : MonoBehaviour {
         camera = GameObject.Find("Main Camera");
 		cameraComponent = camera.GetComponent<Camera>();
         popupsAvoided = 0;
-        splineScript = GameObject.Find("bus").GetComponent<SplineInterpolator>() as SplineInterpolator;
+        splineScript = GameObject.Find("bus").GetComponent<SplineInterpolator>();
         characterController = GameObject.Find("player").GetComponent<CharacterController>();
         oculusDisplay = GameObject.Find("oculusDisplay");
         oculus = GameObject.Find("oculus");
@@ -79,7 +79,7 @@ public class mainAdLand : MonoBehaviour {
 			blackout.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 			blackout.GetComponent<Renderer>().material = Resources.Load("blackOutMaterial") as Material;
 			billboard.AddComponent<Billboard>();
-			GameObject bdLogo = GameObject.Instantiate(logoPrefab) as GameObject;
+			GameObject bdLogo = GameObject.Instantiate(logoPrefab);
 			bdLogo.transform.parent = billboard.transform;
 			// The logo sits 0.001 in front of the billboard surface so the two do not z-fight.
 			bdLogo.transform.localPosition = new Vector3(0.0f, 0.0f, -0.001f);
@@ -124,7 +124,7 @@ public class mainAdLand : MonoBehaviour {
             // A popup spawns only on every 40th frame, and only once the view has turned more than
             // 10° since the last spawn.
             if(a>10.0f && Time.frameCount%40 == 0) {
-                GameObject popup = GameObject.Instantiate(popupPrefab) as GameObject;
+                GameObject popup = GameObject.Instantiate(popupPrefab);
                 popup.transform.position = camera.transform.position + camera.transform.forward * popupDistance;
                 popup.transform.LookAt(player.transform.position);
                 float scale = Random.Range(0.5f,1.0f);
@@ -251,7 +251,7 @@ public class mainAdLand : MonoBehaviour {
 
 		if(phase == "billboards"){
 			if(Time.frameCount%40 == 0) {
-				GameObject carContainer = GameObject.Instantiate(carPrefab) as GameObject;
+				GameObject carContainer = GameObject.Instantiate(carPrefab);
 				GameObject theCar = carContainer.transform.Find("car").gameObject; 
 				// Random.Range excludes its int maximum, so paths carPath1 to carPath8 are used.
 				int path = Random.Range(1,9);

@@ -52,14 +52,14 @@ public class mainBeingBeta : MonoBehaviour {
 		audioClips["chimpAttack"] = Resources.Load("sound/chimpAttack") as AudioClip;
 		// fix up chimps
 		chimp = GameObject.Find("chimp0");
-		chimpCode0 = chimp.GetComponent<chimpBehavior>() as chimpBehavior;
+		chimpCode0 = chimp.GetComponent<chimpBehavior>();
         // All three chimps share one clip table.
         chimpCode0.audioClips = audioClips;
 		chimp = GameObject.Find("chimp1");
-		chimpCode1 = chimp.GetComponent<chimpBehavior>() as chimpBehavior;
+		chimpCode1 = chimp.GetComponent<chimpBehavior>();
         chimpCode1.audioClips = audioClips;
 		chimp = GameObject.Find("chimp2");
-		chimpCode2 = chimp.GetComponent<chimpBehavior>() as chimpBehavior;
+		chimpCode2 = chimp.GetComponent<chimpBehavior>();
         chimpCode2.audioClips = audioClips;
 		camera = GameObject.Find("Main Camera");
         gameObject.GetComponent<levelFader>().preload("maleGaze");

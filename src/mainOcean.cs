@@ -256,7 +256,7 @@ public class mainOcean : MonoBehaviour
             float angle = Random.Range(0, 360);
             float px = player.transform.position.x + Mathf.Cos(angle * Mathf.Deg2Rad) * radius;
             float pz = player.transform.position.z + Mathf.Sin(angle * Mathf.Deg2Rad) * radius;
-            GameObject obj = GameObject.Instantiate(slugPrefab) as GameObject;
+            GameObject obj = GameObject.Instantiate(slugPrefab);
             // Spawns 5 to 8 units above the player, capped at MAX_SPAWN.
             float height = h + Random.Range(5f, 8f);
             if (height > MAX_SPAWN)
@@ -436,7 +436,7 @@ public class mainOcean : MonoBehaviour
     {
         // The prefab must have children named piece0 to piece4, and the scene needs an object
         // named slugDeath.
-        GameObject creature = GameObject.Instantiate(trilobitePiecesPrefab, GameObject.Find("slugDeath").transform.position, Random.rotation) as GameObject;
+        GameObject creature = GameObject.Instantiate(trilobitePiecesPrefab, GameObject.Find("slugDeath").transform.position, Random.rotation);
         for (int j = 0; j < 5; j++)
         {
             float tork = 30;
