@@ -118,7 +118,7 @@ public class MainPanopticon : MonoBehaviour {
 				if(i==specialCell)
 					cellDisobedient = true;
 
-				GameObject newCell = createCell(pos1, rot, cellDisobedient);
+				createCell(pos1, rot, cellDisobedient);
 			}
 		}
 		roomBaked.SetActive(false);
@@ -244,7 +244,7 @@ public class MainPanopticon : MonoBehaviour {
 				if(i==specialCell)
 					disobedient = true;
 
-				GameObject newCell = createCell(pos1, rot, disobedient);
+				createCell(pos1, rot, disobedient);
 			}
 			for (int i = 0; i < sides; i++){
 				GameObject a = (GameObject)cells[0];
@@ -278,8 +278,7 @@ public class MainPanopticon : MonoBehaviour {
 				a.GetComponent<Prisoner>().stopAnimation();
 			}
 
-			Prisoner cell = a.GetComponent<Prisoner>();
-			if(cell.disobedient && !a.GetComponent<Prisoner>().dead){
+			if(p.disobedient && !a.GetComponent<Prisoner>().dead){
 				Vector3 direction = a.transform.position - cam.transform.position;
 				Vector3 forward = cam.transform.forward;
 				float angle = Vector3.Angle(direction, forward);

@@ -72,7 +72,6 @@ public class SeaCreature : MonoBehaviour
         float oscillator = 0;
         if (fadeOutLevel > 10)
         {
-            float fadeOutMapped = map(fadeOutLevel, 10, 15, 1, 0);
             if (fadeOutLevel > 15)
             {
                 slugs.Remove(gameObject);

@@ -87,7 +87,6 @@ public class mainBeingBeta : MonoBehaviour {
 		}
 		if(counter > 0.0f) {
 			counter -= Time.deltaTime;
-			float o = map(counter, 2.0f, 0.0f, 1.0f, 0.0f);
 			if(counter < 0.0f) {
 				SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
 			}

@@ -123,7 +123,6 @@ public class mainItaly : MonoBehaviour
         // centre. For example, 1920 px wide gives 384 px.
         float minPhoneDistance = cameraComponent.pixelWidth / 5;
         float minPhoneComp = minPhoneDistance;
-        float reached = Mathf.Infinity;
         GameObject target = null;
 
         Landmark land = null;
@@ -143,7 +142,6 @@ public class mainItaly : MonoBehaviour
                     Vector3 w2d = cameraComponent.WorldToScreenPoint(point);
                     float dist = Vector2.Distance(new Vector2(w2d.x, w2d.y), new Vector2(cameraComponent.pixelWidth / 2, cameraComponent.pixelHeight / 2));
                     float cameraDist = Vector3.Distance(point, camera.transform.position);
-                    Vector3 fromCamera = point - camera.transform.position;
                     // Accepts only points in the middle three fifths of the screen height.
                     bool inRange = (w2d.y < cameraComponent.pixelHeight - (cameraComponent.pixelHeight / 5)) && (w2d.y > cameraComponent.pixelHeight / 5);
                     // WorldToScreenPoint also projects points behind the camera, and z > 0 rejects

@@ -231,7 +231,6 @@ public class mainOcean : MonoBehaviour
         if (eatTimer > 0)
         {
             eatTimer -= Time.deltaTime;
-            float t = map(eatTimer, eatTime, 0, 0, 1);
             // During the first second of eating, velocity is multiplied each frame by a factor
             // falling from 1 to 0. This stops the player faster than a linear ramp would.
             if (eatTimer > eatTime - 1)
