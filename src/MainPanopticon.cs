@@ -145,11 +145,11 @@ public class MainPanopticon : MonoBehaviour {
 
 				GameObject bakedCell = roomBaked.transform.Find(s).gameObject;
 				int currentBaked = bakedCell.GetComponent<Renderer>().lightmapIndex;
-				Vector4 currentScaleToffset = bakedCell.GetComponent<Renderer>().lightmapScaleOffset;
+				Vector4 currentScaleOffset = bakedCell.GetComponent<Renderer>().lightmapScaleOffset;
 				GameObject insCell = newCell.transform.Find(s).gameObject;
 
 				insCell.GetComponent<Renderer>().lightmapIndex = currentBaked;
-				insCell.GetComponent<Renderer>().lightmapScaleOffset = currentScaleToffset;
+				insCell.GetComponent<Renderer>().lightmapScaleOffset = currentScaleOffset;
 			}
 		
 		if(pos.y>topCell)
@@ -157,10 +157,10 @@ public class MainPanopticon : MonoBehaviour {
 		// Cells and prisoners are appended in pairs, in ring order. Update relies on this when it
 		// removes the first `sides` entries of both lists.
 		cells.Add(newCell);
-		bool man = Random.Range(0,2)==0?true:false;
+		bool woman = Random.Range(0,2)==0?true:false;
 		GameObject prisoner = null;
 		
-		if(man){
+		if(woman){
 			prisoner = newCell.transform.Find("prisonerWoman").gameObject;
 			Destroy(newCell.transform.Find("prisoner").gameObject);
 		}else{
@@ -256,7 +256,7 @@ public class MainPanopticon : MonoBehaviour {
 
 		// Tracks the smallest gaze angle below DETECTION_ANGLE, so the prisoner closest to the
 		// view centre wins.
-		float distance = DETECTION_ANGLE;
+		float detectedAngle = DETECTION_ANGLE;
 		GameObject detected = null;
 		for (int i = 0; i < prisoners.Count; i++){
 			GameObject a = (GameObject)prisoners[i];
@@ -285,9 +285,9 @@ public class MainPanopticon : MonoBehaviour {
 				
 				float dist = Vector3.Distance(a.transform.position, cam.transform.position);
 				if((a.transform.position.y>cam.transform.position.y && dist<3.5f) || dist<6f){
-					if(angle<distance){
+					if(angle<detectedAngle){
 						detected = a;
-						distance = angle;
+						detectedAngle = angle;
 					}
 				}
 			}
@@ -296,16 +296,16 @@ public class MainPanopticon : MonoBehaviour {
 			VRGUI.SetActive(true);
 			// map(12.5, 15, 10, 0, 1) = 0.5: the volume rises as the angle tightens from 15° to
 			// 10°.
-			detection.volume = map(distance, DETECTION_ANGLE, MIN_ANGLE, 0, 1);
-			cRadius = map(distance, DETECTION_ANGLE, MIN_ANGLE, MAX_RETICLE, MIN_RETICLE);
+			detection.volume = map(detectedAngle, DETECTION_ANGLE, MIN_ANGLE, 0, 1);
+			cRadius = map(detectedAngle, DETECTION_ANGLE, MIN_ANGLE, MAX_RETICLE, MIN_RETICLE);
 			if(cRadius>CROSSHAIR){
 				cRadius=CROSSHAIR;
 			}
-			float factor = map(distance, DETECTION_ANGLE, MIN_ANGLE, 0, 1);
+			float factor = map(detectedAngle, DETECTION_ANGLE, MIN_ANGLE, 0, 1);
 			reticleMaterial.color = Color.Lerp(Color.white, detectColor, factor);
 			float fixedSize = cRadius;
 			
-			if(distance<MIN_ANGLE){
+			if(detectedAngle<MIN_ANGLE){
 				Prisoner p = detected.GetComponent<Prisoner>();
 				p.exposure+=Time.deltaTime;
 

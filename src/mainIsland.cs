@@ -215,8 +215,8 @@ public class mainIsland : MonoBehaviour {
 
 		armContainer.transform.eulerAngles = new Vector3(newRotX,newRotY,0);
 		if (newXRot == 90) {
-			float angleDifference1 = Mathf.Abs(armContainer.transform.eulerAngles.x-newXRot);
-			if (angleDifference1 < .01f) {
+			float angleDifference = Mathf.Abs(armContainer.transform.eulerAngles.x-newXRot);
+			if (angleDifference < .01f) {
 				arm.SetActive(false);
 			}
 		}

@@ -193,14 +193,14 @@ public class mainItaly : MonoBehaviour
             Vector3 motion = new Vector3(target.transform.position.x, target.transform.position.y + PICTURE_Y_OFF, target.transform.position.z) - camera.transform.position;
             // Speed is MAX_SPEED when the landmark is dead centre and MIN_SPEED at the edge of the
             // search circle. motion is not normalised, so a farther landmark also pulls harder.
-            float cuteSpeed = map(minPhoneComp, 0, minPhoneDistance, MAX_SPEED, MIN_SPEED);
-            characterController.Move(motion * cuteSpeed * Time.deltaTime);
+            float pullSpeed = map(minPhoneComp, 0, minPhoneDistance, MAX_SPEED, MIN_SPEED);
+            characterController.Move(motion * pullSpeed * Time.deltaTime);
             // Height is forced back to PLAYER_Y so that pulling toward the raised point never
             // lifts the player.
             player.transform.position = new Vector3(player.transform.position.x, PLAYER_Y, player.transform.position.z);
             teleportTargetVolume = map(minPhoneComp, 0, minPhoneDistance, 1, 0);
-            movementTargetVolume = map(cuteSpeed, MIN_SPEED, MAX_SPEED, 0, 1);
-            movementTargetPitch = map(cuteSpeed, MIN_SPEED, MAX_SPEED, 1, 2);
+            movementTargetVolume = map(pullSpeed, MIN_SPEED, MAX_SPEED, 0, 1);
+            movementTargetPitch = map(pullSpeed, MIN_SPEED, MAX_SPEED, 1, 2);
         }
         else
         {
@@ -267,8 +267,8 @@ public class mainItaly : MonoBehaviour
             // drunk, and shaky sets how fast they wander.
             float drunkAmount = (Mathf.PerlinNoise(rnd1, Time.timeSinceLevelLoad * shaky) - 0.5f) * drunk;
             float topDrunkAmount = (Mathf.PerlinNoise(rnd2, Time.timeSinceLevelLoad * shaky) - 0.5f) * drunk;
-            float xDrunkAmount = (Mathf.PerlinNoise(rnd3, Time.timeSinceLevelLoad * shaky) - 0.5f) * drunk;
-            phone.transform.position = new Vector3(drunkAmount + phone.transform.position.x, topDrunkAmount + phone.transform.position.y, xDrunkAmount + phone.transform.position.z);
+            float zDrunkAmount = (Mathf.PerlinNoise(rnd3, Time.timeSinceLevelLoad * shaky) - 0.5f) * drunk;
+            phone.transform.position = new Vector3(drunkAmount + phone.transform.position.x, topDrunkAmount + phone.transform.position.y, zDrunkAmount + phone.transform.position.z);
             phone.transform.LookAt(camera.transform.position, Vector3.up);
             // The phone grows from nothing to half scale along the same eased curve.
             phone.transform.localScale = Vector3.Lerp(Vector3.zero, new Vector3(0.5f, 0.5f, 0.5f), percent);

@@ -408,11 +408,10 @@ public class mainOcean : MonoBehaviour
             createPieces();
         }
 
-        float noisey = Mathf.PerlinNoise(rnd1, Time.timeSinceLevelLoad) - 0.5f;
-        float noisez = Mathf.PerlinNoise(rnd2, Time.timeSinceLevelLoad) - 0.5f;
-        float noisex2 = Mathf.PerlinNoise(rnd3, Time.timeSinceLevelLoad) - 0.5f;
+        float noisey = Mathf.PerlinNoise(rnd2, Time.timeSinceLevelLoad) - 0.5f;
+        float noisez = Mathf.PerlinNoise(rnd3, Time.timeSinceLevelLoad) - 0.5f;
         // A small drift force of up to ±0.5 on each axis is applied every frame.
-        playerRB.AddForce(noisey, noisez, noisex2);
+        playerRB.AddForce(noisex, noisey, noisez);
 
         // end makes sure the fade starts only once.
         if (h >= END_H && !end)
