@@ -270,15 +270,15 @@ public class MainPanopticon : MonoBehaviour {
 
 			if(p.disobedient || (a.transform.position.y<cameraHeight+PEOPLE_RANGE_TOP 
 			&& a.transform.position.y>cameraHeight-PEOPLE_RANGE_BOTTOM 
-			&& a.GetComponent<Prisoner>().mesh.isVisible
-			&& !a.GetComponent<Prisoner>().dead)){
+			&& p.mesh.isVisible
+			&& !p.dead)){
 			
-				a.GetComponent<Prisoner>().resumeAnimation();
+				p.resumeAnimation();
 			}else{
-				a.GetComponent<Prisoner>().stopAnimation();
+				p.stopAnimation();
 			}
 
-			if(p.disobedient && !a.GetComponent<Prisoner>().dead){
+			if(p.disobedient && !p.dead){
 				Vector3 direction = a.transform.position - cam.transform.position;
 				Vector3 forward = cam.transform.forward;
 				float angle = Vector3.Angle(direction, forward);
